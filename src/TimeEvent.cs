@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Draggable event icon that follows the mouse while its type is held, otherwise sits off-screen.
+/// </summary>
+public class TimeEvent : MonoBehaviour
+{
+    bool Activated;
+    [SerializeField] TimeScreenManager timeScreenManager;
+    [SerializeField]Canvas canvas;
+    RectTransform Rect;
+    public bool isHeld = false;
+
+    [SerializeField] private int eventType;
+    [SerializeField] private Slot BaseSlot;
+    [SerializeField] private int slotInt;
+
+    private Slot AttachedSlot;
+    void Start()
+    {
+        GetComponent<Button>();
+        Rect = GetComponent<RectTransform>();
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (timeScreenManager.isEventHeld && timeScreenManager.EventHeld == eventType)
+        {
+
+            // Divides by the canvas scale factor to convert screen pixels.
+            Rect.position = Input.mousePosition / canvas.scaleFactor;
+        }
+        else
+        {
+            Rect.position = Vector3.down*100f;
+        }
+        
+    }
+
+    public void returnToBaseSlot()
+    {
+        
+    }
+}
