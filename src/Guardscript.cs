@@ -189,7 +189,7 @@ public class Guardscript : MonoBehaviour
                 }
                 else
                 {
-                    ui.eye.color = neutralColor;
+                    ui.ear.color = neutralColor;
                 }
                 if (canSeePlayer()) 
                 {
