@@ -36,8 +36,6 @@ namespace UnityEngine
         {
             ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
         }
-
-        public override string ToString() => name;
     }
 
     public class ScriptableObject : Object
@@ -211,7 +209,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Space, A, D, E, S, W, LeftShift, LeftControl, Mouse0, Mouse1
+        Space, A, D, E, S, W, LeftShift, LeftControl, Mouse0, Mouse1
     }
 
     public static class Input
@@ -242,7 +240,7 @@ namespace UnityEngine
 
     public enum CursorLockMode
     {
-        None, Locked, Confined
+        None, Locked
     }
 
     public static class Cursor
