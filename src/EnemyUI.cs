@@ -23,6 +23,7 @@ public class EnemyUI : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        rect.LookAt(maincam);
+        // A world-space canvas shows its face along its forward, so that points away from the camera.
+        rect.rotation = Quaternion.LookRotation(rect.position - maincam.position, Vector3.up);
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine.Rendering;
 
 /// <summary>
 /// Handles movement, noise, fog and the capture view; vertical velocity is replaced each frame by a
-/// fixed value.
+/// fixed value, but for a jump's rise.
 /// </summary>
 public class PlayerMovement : MonoBehaviour
 {
@@ -93,7 +93,7 @@ public class PlayerMovement : MonoBehaviour
         float chosenHeight = headHeight;
 
         //if sprinting, changes number based on speed/crouch/sprint status
-        if (sprinting)
+        if (sprinting && !sneaking)
         {
             // Sprinting makes louder noise with less falloff than walking; both scale with
             // deltaTime so noise adds up per second.
@@ -140,7 +140,6 @@ public class PlayerMovement : MonoBehaviour
 
         if (walking && isGrounded)
         {
-            // This jump velocity is overwritten at velocity.y = grav below, so it has no effect.
             velocity.y = Mathf.Sqrt(jumpHeight * -2f * gravity);
         }
         grav = -9;
@@ -155,10 +154,16 @@ public class PlayerMovement : MonoBehaviour
             grav = 5;
         }
 
-        // Fixed vertical speed: -9 normally, +1 when floating, +5 on a ladder; the ladder wins.
-        velocity.y = grav;
+        // Fixed vertical speed: -9 normally, +1 when floating, +5 on a ladder; the ladder wins. A
+        // jump's rise slows under gravity until it tops out.
+        velocity.y = velocity.y > 0 && grav < 0 ? velocity.y + gravity * Time.deltaTime : grav;
 
         controller.Move(velocity * Time.deltaTime);
+        // Only a jump's rise carries on; the float's and the ladder's stop with them.
+        if (grav > 0)
+        {
+            velocity.y = 0;
+        }
     }
 
     private void OnTriggerEnter(Collider other)

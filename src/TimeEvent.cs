@@ -29,8 +29,8 @@ public class TimeEvent : MonoBehaviour
         if (timeScreenManager.isEventHeld && timeScreenManager.EventHeld == eventType)
         {
 
-            // Divides by the canvas scale factor to convert screen pixels.
-            Rect.position = Input.mousePosition / canvas.scaleFactor;
+            // The overlay canvas's world space is in screen pixels, as the pointer is.
+            Rect.position = Input.mousePosition;
         }
         else
         {

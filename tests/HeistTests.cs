@@ -60,6 +60,9 @@ public class HeistTests : Play
         Lines("6 LeftControl W");
         Assert.Equal(3.6f, Player.position.z - z, 2);
         Assert.Equal(0.5f, Camera.main.transform.localPosition.y);
+        float y = Player.position.y;
+        Lines("Space", "30");
+        Assert.True(Player.position.y > y + 1.5f);
         Lines("mouse=54,0");
         Assert.Equal(1, Player.forward.x, 2);
         Lines("mouse=0,600", "mouse=0,600");

@@ -8,6 +8,7 @@ public class PlanningTests : Play
     [Fact]
     public void PickingUpEmptiesTheSlotAndTheIconFollowsThePointer()
     {
+        Get<Canvas>("Canvas").scaleFactor = 2;
         Click("Float");
         Assert.Contains("Float: sprite Empty", Screen);
         Assert.True(Manager.isEventHeld);
