@@ -26,9 +26,9 @@ public class TimeEventHandler : MonoBehaviour
     void Update()
     {
         
-        // TrggerEvent runs every frame during each window, not just once.
+        // TriggerEvent runs every frame during each window, not just once.
         if(timer._Time > 60 && eventTriggered == 0)
-        { TrggerEvent(SC.EventSlots[0]); }
+        { TriggerEvent(SC.EventSlots[0]); }
         if (timer._Time > 75 && eventTriggered == 0)
         {
             ClearEvent();
@@ -37,7 +37,7 @@ public class TimeEventHandler : MonoBehaviour
 
         if (timer._Time > 150 && eventTriggered == 1)
         {
-            TrggerEvent(SC.EventSlots[1]);
+            TriggerEvent(SC.EventSlots[1]);
         }
         if (timer._Time > 165 && eventTriggered == 1)
         {
@@ -47,7 +47,7 @@ public class TimeEventHandler : MonoBehaviour
 
         if (timer._Time > 240 && eventTriggered == 2)
         {
-            TrggerEvent(SC.EventSlots[2]);
+            TriggerEvent(SC.EventSlots[2]);
         }
         if (timer._Time > 255 && eventTriggered == 2)
         {
@@ -72,7 +72,7 @@ public class TimeEventHandler : MonoBehaviour
         
     }
 
-    public void TrggerEvent(int eventNum)
+    public void TriggerEvent(int eventNum)
     {
         
         switch (eventNum)
