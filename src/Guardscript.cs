@@ -122,17 +122,17 @@ public class Guardscript : MonoBehaviour
                 NavAgent.speed = walkSpeed;
                 // Patrol target is the point after LastPatrolPoint, wrapping to 0 at the end of
                 // the array.
-                int newSector = LastPatrolPoint + 1;
-                if (newSector >= PatrolPoints.Length)
+                int nextPatrolPoint = LastPatrolPoint + 1;
+                if (nextPatrolPoint >= PatrolPoints.Length)
                 {
-                    newSector = 0;
+                    nextPatrolPoint = 0;
                 }
-                NavAgent.SetDestination(PatrolPoints[newSector].position);
+                NavAgent.SetDestination(PatrolPoints[nextPatrolPoint].position);
 
                 // The guard only moves on once its own collider bounds contain the patrol point.
-                if(GetComponent<Collider>().bounds.Contains(PatrolPoints[newSector].position))
+                if(GetComponent<Collider>().bounds.Contains(PatrolPoints[nextPatrolPoint].position))
                 {
-                    LastPatrolPoint = newSector;
+                    LastPatrolPoint = nextPatrolPoint;
                 }
                 
                 ui.eye.color = neutralColor;

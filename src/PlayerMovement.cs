@@ -67,15 +67,14 @@ public class PlayerMovement : MonoBehaviour
         float x;
         float z;
 
-        bool walking = false;
+        bool jumping = false;
         bool sprinting = Input.GetKey(KeyCode.LeftShift);
         bool sneaking = Input.GetKey(KeyCode.LeftControl);
         x = Input.GetAxisRaw("Horizontal");
 
         z = Input.GetAxisRaw("Vertical");
 
-        // The "Jump" press is stored in walking and used to jump.
-        walking = Input.GetButtonDown("Jump");
+        jumping = Input.GetButtonDown("Jump");
 
         isGrounded = Physics.CheckSphere(groundCheck.position, groundDistance, groundMask);
 
@@ -138,7 +137,7 @@ public class PlayerMovement : MonoBehaviour
 
         controller.Move(move * chosenSpeed * Time.deltaTime);
 
-        if (walking && isGrounded)
+        if (jumping && isGrounded)
         {
             velocity.y = Mathf.Sqrt(jumpHeight * -2f * gravity);
         }
