@@ -22,10 +22,8 @@ public class Slot : MonoBehaviour
 
         rect = GetComponent<RectTransform>();
 
-        UnityEngine.Events.UnityAction call = new UnityEngine.Events.UnityAction(buttonClicked);
-
         button = GetComponent<Button>();
-        button.onClick.AddListener(call);
+        button.onClick.AddListener(buttonClicked);
 
     }
 
